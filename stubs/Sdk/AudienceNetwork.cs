@@ -20,16 +20,11 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            SdkCallbacks.Later(() =>
+            SdkCallbacks.Load(placementId, () =>
             {
-                if (string.IsNullOrEmpty(placementId))
-                {
-                    InterstitialAdDidFailWithError?.Invoke("No placement id");
-                    return;
-                }
                 loaded = true;
                 InterstitialAdDidLoad?.Invoke();
-            });
+            }, error => InterstitialAdDidFailWithError?.Invoke(error));
         }
 
         public bool Show()
@@ -58,16 +53,11 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            SdkCallbacks.Later(() =>
+            SdkCallbacks.Load(placementId, () =>
             {
-                if (string.IsNullOrEmpty(placementId))
-                {
-                    RewardedVideoAdDidFailWithError?.Invoke("No placement id");
-                    return;
-                }
                 loaded = true;
                 RewardedVideoAdDidLoad?.Invoke();
-            });
+            }, error => RewardedVideoAdDidFailWithError?.Invoke(error));
         }
 
         public bool Show()

@@ -21,6 +21,16 @@ internal class SdkCallbacks : MonoBehaviour
         runner.queue.Enqueue(answer);
     }
 
+    /// <summary>Answers a load on a later frame: a non-empty id loads, an empty one fails with a message.</summary>
+    public static void Load(string id, Action loaded, Action<string> failed)
+    {
+        Later(() =>
+        {
+            if (string.IsNullOrEmpty(id)) failed("No ad id");
+            else loaded();
+        });
+    }
+
     void Update()
     {
         for (int i = queue.Count; i > 0; i--)

@@ -30,18 +30,13 @@ namespace UnityEngine.Advertisements
 
         public static void Load(string placementId)
         {
-            SdkCallbacks.Later(() =>
+            SdkCallbacks.Load(placementId, () =>
             {
-                foreach (IUnityAdsListener listener in listeners.ToArray())
-                {
-                    if (string.IsNullOrEmpty(placementId))
-                    {
-                        listener.OnUnityAdsDidError("No placement id");
-                        continue;
-                    }
-                    ready.Add(placementId);
-                    listener.OnUnityAdsReady(placementId);
-                }
+                ready.Add(placementId);
+                foreach (IUnityAdsListener listener in listeners.ToArray()) listener.OnUnityAdsReady(placementId);
+            }, error =>
+            {
+                foreach (IUnityAdsListener listener in listeners.ToArray()) listener.OnUnityAdsDidError(error);
             });
         }
 

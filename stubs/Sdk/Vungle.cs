@@ -32,12 +32,14 @@ public static class Vungle
 
     public static void loadAd(string placementId)
     {
-        SdkCallbacks.Later(() =>
+        SdkCallbacks.Load(placementId, () =>
         {
-            bool loaded = !string.IsNullOrEmpty(placementId);
-            if (loaded) playable.Add(placementId);
-            else onLogEvent?.Invoke("No placement id");
-            adPlayableEvent?.Invoke(placementId, loaded);
+            playable.Add(placementId);
+            adPlayableEvent?.Invoke(placementId, true);
+        }, error =>
+        {
+            onLogEvent?.Invoke(error);
+            adPlayableEvent?.Invoke(placementId, false);
         });
     }
 

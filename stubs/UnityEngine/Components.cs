@@ -99,8 +99,6 @@ namespace UnityEngine
     {
         float simulationSpeed = 1;
 
-        public float time { get; private set; }
-
         public MainModule main { get { return new MainModule(this); } }
 
         /// <summary>A handle to the live particle system, as in Unity.</summary>
@@ -118,7 +116,6 @@ namespace UnityEngine
 
         public void Simulate(float t, bool withChildren, bool restart)
         {
-            time = restart ? t : time + t;
         }
     }
 

@@ -129,8 +129,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isDone { get { return request.IsCompleted; } }
-
         internal void Wait()
         {
             ((IAsyncResult)request).AsyncWaitHandle.WaitOne();
