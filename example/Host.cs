@@ -178,7 +178,7 @@ public class Host
     string Pass()
     {
         Building below = BuildingBelow();
-        if (below == null) return "no building below the ball";
+        if (below == null || Scene.Game.CurrentGameState != GameState.InGame) return "no run in play with a building below the ball";
         MoveBall(below.transform.position.y - 0.7f);
         Scene.Ball.gameObject.SendMessage("OnTriggerEnter", below.transform.Find("Pass").GetComponent<Collider>());
         return null;
@@ -188,7 +188,7 @@ public class Host
     string Land(string argument)
     {
         Building below = BuildingBelow();
-        if (below == null) return "no building below the ball";
+        if (below == null || Scene.Game.CurrentGameState != GameState.InGame) return "no run in play with a building below the ball";
         List<Terrace> platforms = Platforms(below);
         if (!int.TryParse(argument, out int index) || index < 0 || index >= platforms.Count) return "land needs a platform from 0 to " + (platforms.Count - 1);
         MoveBall(below.transform.position.y + 0.2f);
