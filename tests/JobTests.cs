@@ -370,6 +370,7 @@ public class JobTests
         Assert.Equal(-1.1f, GameObject.Find("BackBone").transform.position.y, 3);
         Transform affie = host.Scene.Canvas.Find("Affie/AffieTemplate(Clone)");
         Assert.False(affie.gameObject.activeSelf);
+        Assert.Equal(new Vector2(0, 350), ((RectTransform)affie).anchoredPosition);
         Assert.Equal("+1", affie.GetChild(0).GetComponent<Text>().text);
 
         float cameraY = camera.position.y;

@@ -159,7 +159,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void Revive_ends_the_game_on_back_a_failed_video_the_ring_or_no_video()
+    public void Revive_ends_the_game_when_the_ring_runs_out_the_video_fails_or_none_is_loaded()
     {
         Isolated.Run(ReviveEndings);
         Isolated.Run(NoVideoNoRevive);
