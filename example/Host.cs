@@ -119,9 +119,9 @@ public class Host
         }
         Building below = BuildingBelow();
         string platforms = below == null ? "none" : "tier " + below.name + " [" + string.Join(", ", Platforms(below).Select((p, i) => i + " " + (p.terraceType == TerraceType.Security ? "safe" : "obstacle"))) + "]";
-        return string.Format(CultureInfo.InvariantCulture, "world: ball {0} at y {1:F1}, camera y {2:F1}, tower turned {3:F0}, below: {4}",
+        return string.Format(CultureInfo.InvariantCulture, "world: ball {0} at y {1:F1}, camera y {2:F1}, back-bone y {5:F1}, tower turned {3:F0}, below: {4}",
             model == null ? "-" : model.name, Scene.Ball.transform.position.y, Scene.Camera.position.y,
-            Scene.AllBuilding.eulerAngles.y, platforms);
+            Scene.AllBuilding.eulerAngles.y, platforms, GameObject.Find("BackBone").transform.position.y);
     }
 
     string Click(string name)

@@ -30,6 +30,8 @@ public class GameManage : SingleClass<GameManage>
     private SkinUnlockUI unlockManage;
     [SerializeField, Tooltip("钻石UI")]
     private GemUI gemUI;
+    [SerializeField, Tooltip("背景管理器")]
+    private BackBoneManage backBoneManage;
 
     [Space(20), SerializeField, Tooltip("所有建筑父物体")]
     private Transform AllBuilding;
@@ -135,6 +137,7 @@ public class GameManage : SingleClass<GameManage>
                     // The building root's rotation is reset so that a new run starts unrotated.
                     AllBuilding.localEulerAngles = Vector3.zero;
                     ballManage.init();
+                    backBoneManage.init();
                     rotateManage.setRotateState(true);
                     break;
                 case GameState.Stop:

@@ -293,11 +293,17 @@ public class JobTests
 
         host.Do("click SkinUnlock/Back");
         Assert.True(host.Shown("Store"));
+        Toggle white = content.GetChild(0).Find("Unlock/BallTg").GetComponent<Toggle>();
+        Toggle orange = content.GetChild(1).Find("Unlock/BallTg").GetComponent<Toggle>();
+        Assert.False(white.isOn);
+        Assert.True(orange.isOn);
         content.GetChild(2).Find("NotUnlock").GetComponent<Button>().onClick.Invoke();
         Assert.True(host.Scene.Canvas.Find("Store").GetComponent<Animation>().IsPlaying("failedAnimation"));
         Assert.Equal(50, User.Mange.Gem);
 
-        host.Do("click Item/Unlock/BallTg");
+        host.Do("click Item/Unlock/BallTg", "click Item/Unlock/BallTg");
+        Assert.True(white.isOn);
+        Assert.False(orange.isOn);
         Assert.Equal(3001, User.Mange.UseSkin);
         Assert.True(host.Scene.Ball.transform.Find("Model/Ball_3001(Clone)").gameObject.activeSelf);
         Assert.False(host.Scene.Ball.transform.Find("Model/Ball_3002(Clone)").gameObject.activeSelf);
@@ -385,6 +391,11 @@ public class JobTests
         Assert.True(camera.Find("Acceleration").gameObject.activeSelf);
         Assert.Equal(10, camera.Find("BgParticle").GetComponent<ParticleSystem>().main.simulationSpeed);
         Assert.Equal(-4.4f, GameObject.Find("BackBone").transform.position.y, 3);
+
+        host.Land(TerraceType.Security);
+        host.Land(TerraceType.Security);
+        host.Do("click Battle/Promoted", "wait 1");
+        Assert.Equal(0, GameObject.Find("BackBone").transform.position.y, 3);
     }
 
     [Fact]

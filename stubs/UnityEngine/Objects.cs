@@ -60,7 +60,11 @@ namespace UnityEngine
         {
             if (active == value) return;
             active = value;
-            if (value) Engine.Awaken(this);
+            if (value)
+            {
+                Engine.Awaken(this);
+                UI.Toggle.Activated(transform);
+            }
             else Engine.StopInactiveCoroutines();
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems):
 // texts, images, buttons and toggles hold the values set on them; there is no drawing. The host's
-// event system clicks a button by invoking its onClick.
+// event system clicks a button by invoking its onClick. A toggle group lets one of its toggles be on.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
@@ -91,7 +92,12 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged { get; } = new ToggleEvent();
 
-        /// <summary>Raises onValueChanged only when the value changes.</summary>
+        public ToggleGroup group { get; set; }
+
+        /// <summary>
+        /// Raises onValueChanged only when the value changes. In a group, turning one on turns the
+        /// others off, and the one that is on stays on (Unity's default, allowSwitchOff false).
+        /// </summary>
         public bool isOn
         {
             get { return on; }
@@ -99,7 +105,43 @@ namespace UnityEngine.UI
             {
                 if (on == value) return;
                 on = value;
-                onValueChanged.Invoke(value);
+                if (group != null && gameObject.activeInHierarchy && (on || !group.AnyTogglesOn()))
+                {
+                    on = true;
+                    group.NotifyToggleOn(this);
+                }
+                onValueChanged.Invoke(on);
+            }
+        }
+
+        /// <summary>As Unity's OnEnable: a toggle that is on and comes active turns the others of its group off.</summary>
+        internal static void Activated(Transform root)
+        {
+            if (!root.gameObject.activeInHierarchy) return;
+            Toggle toggle = root.GetComponent<Toggle>();
+            if (toggle != null && toggle.on && toggle.group != null) toggle.group.NotifyToggleOn(toggle);
+            foreach (Transform child in root.children.ToArray()) Activated(child);
+        }
+    }
+
+    /// <summary>Its toggles are those active in the hierarchy whose group it is, as Unity registers them.</summary>
+    public class ToggleGroup : Behaviour
+    {
+        List<Toggle> Toggles()
+        {
+            return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Toggle>()).Where(t => t != null && t.group == this).ToList();
+        }
+
+        internal bool AnyTogglesOn()
+        {
+            return Toggles().Any(t => t.isOn);
+        }
+
+        internal void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle other in Toggles())
+            {
+                if (other != toggle) other.isOn = false;
             }
         }
     }
