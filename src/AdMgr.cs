@@ -56,7 +56,7 @@ public class AdMgr : MonoBehaviour
     //插屏播放
     public void ShowInterAd()
     {
-        if (DateTime.Now.Day - ServerConfig.NewUserNoAdDay >= long.Parse(PlayerPrefs.GetString("OneDay")))
+        if ((DateTime.Now - DateTime.MinValue).Days - ServerConfig.NewUserNoAdDay >= long.Parse(PlayerPrefs.GetString("OneDay")))
         {
             if (GetSecondsByCurrentTime() - long.Parse(PlayerPrefs.GetString("HW_InstallTime")) >= ServerConfig.NewUserNoAdTime)
             {

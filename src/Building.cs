@@ -74,7 +74,7 @@ public class Building : MonoBehaviour {
     private void createTerrace (int[] intArray) {
         //获取对应板块数据
         TerraceData data = new TerraceData (intArray);
-        TerraceType type = data.type == (int) TerraceType.Obstacle ? TerraceType.Security : TerraceType.Obstacle;
+        TerraceType type = data.type == (int) TerraceType.Obstacle ? TerraceType.Obstacle : TerraceType.Security;
         //创建板块
         Terrace terrace = BaseManage<TerraceManage>.Manage.createTerrace (type, data.tempId);
         terrace.transform.SetParent (annulus, false);

@@ -86,7 +86,7 @@ public class CameraManage : MonoBehaviour
             Vector3 lp = new Vector3(x, y, 0);
             transform.localEulerAngles = lp;
             yield return new WaitForEndOfFrame();
-            _shakeTime -= Time.deltaTime * Time.timeScale;
+            _shakeTime -= Time.deltaTime;
         }
         transform.localEulerAngles = initVec;
     }

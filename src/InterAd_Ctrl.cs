@@ -170,10 +170,8 @@ public class InterAd_Ctrl
             Debug.Log("InterAds" + adArr[i].Key);
             LoadAd(adArr[i].Key, adArr[i].Value);
             yield return new WaitForSeconds(3);
-            // Together with the for-step, the index advances two past an unloaded entry and one
-            // past a loaded one, and an unloaded last entry wraps to index 1. With three entries:
-            // an unloaded 0 goes to 2, an unloaded 2 wraps to 1, and an unloaded 1 reaches 3,
-            // which ends the loop.
+            // With the for-step, a loaded entry is checked again and an unloaded one moves on to
+            // the next, the last wrapping to index 0, so the cycle never ends.
             if (isLoaded(adArr[i].Key))
             {
                 i--;
@@ -182,7 +180,6 @@ public class InterAd_Ctrl
             {
                 i = -1;
             }
-            i++;
         }
     }
 }

@@ -22,7 +22,7 @@ public class PlayerPrefsExtend
             {
                 case "String":
                     // An empty string is not written, so the previously stored value stays.
-                    if (!string.IsNullOrEmpty(fields[i].GetValue(o).ToString()))
+                    if (!string.IsNullOrEmpty((string)fields[i].GetValue(o)))
                         PlayerPrefs.SetString(name, fields[i].GetValue(o).ToString());
                     break;
                 case "Int32":
@@ -31,10 +31,10 @@ public class PlayerPrefsExtend
                 case "uInt":
                     // Negative ints are not written, which keeps User's -1000 initial values out
                     // of storage.
-                    if ((int)fields[i].GetValue(o) >= 0)
-                        PlayerPrefs.SetInt(name, (int)fields[i].GetValue(o));
+                    if (Convert.ToInt64(fields[i].GetValue(o)) >= 0)
+                        PlayerPrefs.SetInt(name, Convert.ToInt32(fields[i].GetValue(o)));
                     break;
-                case "Float":
+                case "Single":
                     PlayerPrefs.SetFloat(name, (float)fields[i].GetValue(o));
                     break;
             }
@@ -69,7 +69,7 @@ public class PlayerPrefsExtend
                     int intValue = PlayerPrefs.GetInt(name) >= 0 ? PlayerPrefs.GetInt(name) : 0;
                     fields[i].SetValue(ins, intValue);
                     break;
-                case "Float":
+                case "Single":
                     fields[i].SetValue(ins, PlayerPrefs.GetFloat(name));
                     break;
             }

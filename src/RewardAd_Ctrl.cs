@@ -218,9 +218,8 @@ public class RewardAd_Ctrl
         }
     }
     /// <summary>
-    /// Same stepping as the interstitial cycle. The index moves two past an unloaded entry and one
-    /// past a loaded one, and an unloaded last entry wraps to index 1. The coroutine ends once the
-    /// index reaches the count, so with one entry it runs a single pass.
+    /// Same stepping as the interstitial cycle. A loaded entry is checked again and an unloaded
+    /// one moves on to the next, the last wrapping to index 0, so the cycle never ends.
     /// </summary>
     IEnumerator AdsTimeOut()
     {
@@ -239,7 +238,6 @@ public class RewardAd_Ctrl
             {
                 i = -1;
             }
-            i++;
         }
     }
     /// <summary>

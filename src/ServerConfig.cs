@@ -113,7 +113,7 @@ public class ServerConfig : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetString("OneDay", System.DateTime.Now.Day.ToString());
+            PlayerPrefs.SetString("OneDay", (System.DateTime.Now - System.DateTime.MinValue).Days.ToString());
         }
         //初始化配置，有的话读取现有配置
         InitConfig();
@@ -129,6 +129,9 @@ public class ServerConfig : MonoBehaviour
         //获取下载服务器信息
         Debug.Log("加载服务端信息");
         string url = Config_Android.SERVER_URL;
+#if !UNITY_EDITOR && !UNITY_ANDROID && UNITY_IOS
+        url = Config_IOS.SERVER_URL;
+#endif
         if (PlayerPrefs.HasKey("Hw_UserCountryCode") && PlayerPrefs.GetString("Hw_UserCountryCode") != null && PlayerPrefs.GetString("Hw_UserCountryCode") != string.Empty)
         {
             string code = PlayerPrefs.GetString("Hw_UserCountryCode");
@@ -281,7 +284,10 @@ public class ServerConfig : MonoBehaviour
 #endif
         Debug.Log("CountryCode:" + countryCode);
         serverUrl = serverUrl + "&country=" + countryCode;
-        PlayerPrefs.SetString("Hw_UserCountryCode", countryCode);
+        if (countryCode != "-1")
+        {
+            PlayerPrefs.SetString("Hw_UserCountryCode", countryCode);
+        }
         StartCoroutine(LoadProcess(serverUrl));
 
     }

@@ -363,9 +363,11 @@ public class StoreItem : MonoBehaviour
         {
             bool resulit = skinId == data.resource;
             // Setting isOn raises onValueChanged only when the value changes, so the handler is
-            // also called directly to apply the state either way.
-            ballTg.isOn = resulit;
-            onValueChanged_tg(resulit);
+            // called directly only when it does not.
+            if (ballTg.isOn != resulit)
+                ballTg.isOn = resulit;
+            else
+                onValueChanged_tg(resulit);
         }
     }
 

@@ -25,9 +25,7 @@ public class WindowManage : BaseManage<WindowManage> {
 
     public void onReturnToThePreviousLayer()
     {
-        // The stack exists only after the first addPreviousLayer, so calling this method before
-        // that throws.
-        if(previousLayerStack.Count > 0)
+        if(previousLayerStack != null && previousLayerStack.Count > 0)
         {
             Action action = previousLayerStack.Pop();
             action.Invoke();

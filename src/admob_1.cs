@@ -28,6 +28,8 @@ public class admob_1
         nowTime = AdMgr.GetSecondsByCurrentTime();
         Debug.Log(DebugTag + "admob_1 one is loading");
         isLoading = true;
+        if (admobInter != null)
+            admobInter.Destroy();
         admobInter = new InterstitialAd(AdId);
         admobInter.OnAdLoaded += InterstitialOnOnAdLoadedOne;
         admobInter.OnAdClosed += InterstitialOnOnAdCloseOne;

@@ -29,6 +29,8 @@ public class admob_3
         nowTime = AdMgr.GetSecondsByCurrentTime();
         Debug.Log(DebugTag + "admob_3 one is loading");
         isLoading = true;
+        if (admobInter != null)
+            admobInter.Destroy();
         admobInter = new InterstitialAd(AdId);
         admobInter.OnAdLoaded += InterstitialOnOnAdLoadedOne;
         admobInter.OnAdClosed += InterstitialOnOnAdCloseOne;

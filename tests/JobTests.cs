@@ -76,6 +76,8 @@ public class JobTests
         Assert.Equal(new Color(224 / 255f, 72 / 255f, 72 / 255f), obstacle.GetColor("_Color"));
 
         Building first = game.surviveBuildingDic[1];
+        // The first tiers use parameter rows 1 and 2, each with one platform of type 1, an obstacle.
+        Assert.Single(Host.Platforms(first), p => p.terraceType == TerraceType.Obstacle);
         host.Do("pass", "wait 0.1");
         Assert.Equal(1, game.PlayScore);
         Assert.Equal(2 / 6f, host.Scene.Canvas.Find("Battle/Bar").GetComponent<Image>().fillAmount, 3);
@@ -452,7 +454,7 @@ public class JobTests
         Assert.Equal(new[] { "vungle:v" }, ServerConfig.GetRewardvideoAdConfig().Select(p => p.Key + ":" + p.Value));
         Assert.Equal((60, 1, 45, 4, 90), (ServerConfig.NewUserNoAdTime, ServerConfig.NewUserNoAdDay, ServerConfig.InterAdsInteral, ServerConfig.Interadscount, ServerConfig.Gift_Time));
         Assert.Equal(1, log.Count("InterAd facebook_2 one is loading"));
-        Assert.Equal(DateTime.Now.Day.ToString(), PlayerPrefs.GetString("OneDay"));
+        Assert.Equal((DateTime.Now - DateTime.MinValue).Days.ToString(), PlayerPrefs.GetString("OneDay"));
         PlayerPrefs.SetString("HW_InstallTime", "123");
     }
 
@@ -500,9 +502,9 @@ public class JobTests
 
     static void RewardVideo(string network)
     {
-        // mobvista has no wrapper, so the cycle steps past the two of them to the network, whose
-        // SDK has started by then.
-        string list = "{\"name\": \"mv\", \"val\": \"m\"}, {\"name\": \"mv\", \"val\": \"m\"}, {\"name\": \"" + network + "\", \"val\": \"r\"}";
+        // mobvista has no wrapper, so the cycle steps past it to the network, whose SDK has started
+        // by then.
+        string list = "{\"name\": \"mv\", \"val\": \"m\"}, {\"name\": \"" + network + "\", \"val\": \"r\"}";
         using (new ConfigServer("{\"country_code\": \"US\"}", AllNetworks.Replace("{\"name\": \"fb1\", \"val\": \"r1\"}", list)))
         {
             new Host();

@@ -66,6 +66,17 @@ public class RuleTests
         Assert.Equal(25, PlayerPrefsExtend.GetValue<User>("user").Gem);
         User.Mange.ArenaLevel = -3;
         Assert.Equal(0, PlayerPrefs.GetInt("user._arenaLevel"));
+
+        PlayerPrefsExtend.Save("other", new OtherFields { speed = 2.5f, seconds = 90 });
+        OtherFields other = PlayerPrefsExtend.GetValue<OtherFields>("other");
+        Assert.Equal((2.5f, 90L, string.Empty), (other.speed, other.seconds, other.note));
+    }
+
+    public class OtherFields
+    {
+        public float speed;
+        public long seconds;
+        public string note;
     }
 
     [Fact]
@@ -281,7 +292,7 @@ public class RuleTests
         AdMgr.Instance.ShowInterAd();
         Assert.Equal(0, shown());
 
-        PlayerPrefs.SetString("OneDay", (DateTime.Now.Day - 3).ToString());
+        PlayerPrefs.SetString("OneDay", ((DateTime.Now - DateTime.MinValue).Days - 3).ToString());
         PlayerPrefs.SetString("HW_InstallTime", AdMgr.GetSecondsByCurrentTime().ToString());
         set("NewUserNoAdTime", 100);
         AdMgr.Instance.ShowInterAd();
@@ -302,23 +313,24 @@ public class RuleTests
     }
 
     [Fact]
-    public void Ad_cycle_steps_two_past_an_unloaded_network_wraps_and_shows_the_first_loaded() => Isolated.Run(AdCycleSteps);
+    public void Ad_cycle_moves_past_an_unloaded_network_to_the_next_stays_on_a_loaded_one_and_shows_it() => Isolated.Run(AdCycleSteps);
 
     static void AdCycleSteps()
     {
         StringWriter log = Play.Log();
-        string list = "{\"int\": [{\"name\": \"mv\", \"val\": \"m\"}, {\"name\": \"al\", \"val\": \"a\"}, {\"name\": \"fb3\", \"val\": \"f3\"},"
-            + " {\"name\": \"mv\", \"val\": \"m\"}], \"rew\": [], \"conf\": {}}";
+        // unity has no interstitial wrapper, so like mobvista it never loads.
+        string list = "{\"int\": [{\"name\": \"mv\", \"val\": \"m\"}, {\"name\": \"un\", \"val\": \"u\"}, {\"name\": \"al\", \"val\": \"a\"},"
+            + " {\"name\": \"fb3\", \"val\": \"f3\"}], \"rew\": [], \"conf\": {}}";
         using (new ConfigServer("{\"country_code\": \"US\"}", list))
         {
             new Host();
         }
         Engine.Run(9);
         string[] steps = log.ToString().Split('\n').Where(l => l.StartsWith("InterAds")).ToArray();
-        Assert.Equal(new[] { "InterAdsmobvista", "InterAdsfacebook_3", "InterAdsmobvista", "InterAdsapplovin" }, steps);
+        Assert.Equal(new[] { "InterAdsmobvista", "InterAdsunity", "InterAdsapplovin", "InterAdsapplovin" }, steps);
         AdMgr.Instance.ShowInterAd();
         Assert.Equal(1, log.Count("Applovin inter show"));
-        Assert.Equal(0, log.Count("facebook_3 show"));
+        Assert.Equal(0, log.Count("facebook_3 one is loading"));
     }
 
     [Fact]
@@ -349,7 +361,7 @@ public class RuleTests
         {
             new Host();
         }
-        Assert.Equal("-1", PlayerPrefs.GetString("Hw_UserCountryCode"));
+        Assert.False(PlayerPrefs.HasKey("Hw_UserCountryCode"));
         Assert.Equal(new[] { "facebook_1", "admob_1" }, ServerConfig.GetInterAdConfig().Select(p => p.Key));
         Assert.Equal((30, 3, 3), (ServerConfig.InterAdsInteral, ServerConfig.Interadscount, ServerConfig.NewUserNoAdDay));
         Assert.Equal(1, log.Count("InterAd facebook_1 one is loading"));

@@ -59,6 +59,15 @@ namespace GoogleMobileAds.Api
             loaded = false;
             SdkCallbacks.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
         }
+
+        /// <summary>Releases the ad: it can no longer be shown and answers no more callbacks.</summary>
+        public void Destroy()
+        {
+            loaded = false;
+            OnAdLoaded = null;
+            OnAdFailedToLoad = null;
+            OnAdClosed = null;
+        }
     }
 
     /// <summary>The SDK's one reward video, loaded by ad unit id.</summary>
