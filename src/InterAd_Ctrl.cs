@@ -62,7 +62,7 @@ public class InterAd_Ctrl
                 admob_3Ad.LoadAd(AdId);
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.LoadInterAd();
+                Applovin_Ads.Instance.LoadInterAd();
                 break;
             default:
                 break;
@@ -98,7 +98,7 @@ public class InterAd_Ctrl
                     return true;
                 return false;
             case "applovin":
-                if (Applpvin_Ads.Instance.IsInterLoaded)
+                if (Applovin_Ads.Instance.IsInterLoaded)
                     return true;
                 return false;
             default:
@@ -132,7 +132,7 @@ public class InterAd_Ctrl
                 admob_3Ad.ShowAd();
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.ShowInterAd();
+                Applovin_Ads.Instance.ShowInterAd();
                 break;
             default:
                 break;

@@ -76,9 +76,9 @@ public class RewardAd_Ctrl
                 {
                     Debug.Log("RE_APPLOVIN初始化");
                     Applovin_1Init = true;
-                    Applpvin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
-                    Applpvin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
-                    Applpvin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
+                    Applovin_Ads.Instance.OnRewardedAd += AdMgr.Instance.OnRewardedAd;
+                    Applovin_Ads.Instance.OnRewardAdStatusChange += AdMgr.Instance.OnRewardAdStatusChange;
+                    Applovin_Ads.Instance.OnRewardPlayFailed += AdMgr.Instance.OnRewardPlayFailed;
                 }
                 break;
             case "vungle":
@@ -127,7 +127,7 @@ public class RewardAd_Ctrl
                 admob_1Ad.LoadAd(AdId);
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.LoadRewardAd();
+                Applovin_Ads.Instance.LoadRewardAd();
                 break;
             case "vungle":
                 vungle_Ad.LoadAd(AdId);
@@ -154,7 +154,7 @@ public class RewardAd_Ctrl
                 Debug.Log(admob_1Ad.isLoaded);
                 return admob_1Ad.isLoaded;
             case "applovin":
-                return Applpvin_Ads.Instance.IsRewardLoaded;
+                return Applovin_Ads.Instance.IsRewardLoaded;
             case "vungle":
                 return vungle_Ad.isLoaded;
             case "unity":
@@ -181,7 +181,7 @@ public class RewardAd_Ctrl
                 admob_1Ad.ShowAd();
                 break;
             case "applovin":
-                Applpvin_Ads.Instance.ShowRewardAd();
+                Applovin_Ads.Instance.ShowRewardAd();
                 break;
             case "vungle":
                 vungle_Ad.ShowAd(AdId);

@@ -6,18 +6,18 @@
  */
 using UnityEngine;
 
-public class Applpvin_Ads : MonoBehaviour
+public class Applovin_Ads : MonoBehaviour
 {
-    private static Applpvin_Ads _instance;
-    public static Applpvin_Ads Instance
+    private static Applovin_Ads _instance;
+    public static Applovin_Ads Instance
     {
         get
         {
             if (_instance == null)
             {
-                GameObject applovinGameObject = new GameObject("Applpvin_Ads");
+                GameObject applovinGameObject = new GameObject("Applovin_Ads");
                 DontDestroyOnLoad(applovinGameObject);
-                _instance = applovinGameObject.AddComponent<Applpvin_Ads>();
+                _instance = applovinGameObject.AddComponent<Applovin_Ads>();
                 AppLovin.SetUnityAdListener(applovinGameObject.name);
                 AppLovin.InitializeSdk();
             }
