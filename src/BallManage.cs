@@ -92,7 +92,7 @@ public class BallManage : MonoBehaviour {
                     rb.isKinematic = true;
                     broken.SetActive(true);
                     ballParent.gameObject.SetActive(false);
-                    SoundManager.Manage.playEffectById(2004);
+                    SoundManager.Manage.playEffectById((int)SoundClip.Die);
                     SingleClass<GameManage>.Interface.doGameStop();
                     Invoke("doDie", 1);
                     break;
@@ -133,7 +133,7 @@ public class BallManage : MonoBehaviour {
         }
         //小球蓄力已完成
         baofaParticle.gameObject.SetActive(false);
-        SoundManager.Manage.playEffectById(2003);
+        SoundManager.Manage.playEffectById((int)SoundClip.Skill);
         //修改能量进度条
         float timer = consumeTime;
         while (timer > 0) {
@@ -234,7 +234,7 @@ public class BallManage : MonoBehaviour {
                     Terrace terrace = collider.transform.GetComponentInParent<Terrace>();
                     //当连击数达到3，指定板块粉碎
                     if (consecutive >= 3) {
-                        SoundManager.Manage.playEffectById(2005);
+                        SoundManager.Manage.playEffectById((int)SoundClip.Thump);
                         onColliderTerrace(terrace);
                         currentBuilding.onThroughCheckPoint(consecutive, true);
                     }
@@ -246,15 +246,15 @@ public class BallManage : MonoBehaviour {
                         onColliderTerrace(terrace);
                     }
                 } else {
-                    SoundManager.Manage.playEffectById(2005);
+                    SoundManager.Manage.playEffectById((int)SoundClip.Thump);
                     consecutive++;
                     currentBuilding.onThroughCheckPoint(consecutive, true);
                 }
             } else if(collider.CompareTag("PassCollider")) {
                 if (CurrentBallState.Equals(BallState.Normalcy)) {
-                    SoundManager.Manage.playEffectById(2002);
+                    SoundManager.Manage.playEffectById((int)SoundClip.BreakUp);
                 } else {
-                    SoundManager.Manage.playEffectById(2005);
+                    SoundManager.Manage.playEffectById((int)SoundClip.Thump);
                 }
                 consecutive++;
                 currentBuilding.onThroughCheckPoint(consecutive, false);
@@ -278,7 +278,7 @@ public class BallManage : MonoBehaviour {
         rb.velocity = transform.up * 4.5f;
         anim.Play();
         consecutive = 0;
-        SoundManager.Manage.playEffectById(2001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Hit);
     }
 
     /// <summary>

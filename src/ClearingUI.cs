@@ -171,7 +171,7 @@ public class ClearingUI : MonoBehaviour
     public void btnCallBack_GetPackage()
     {
         GA_Ctrl.JieSuan_GiftClick();
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         onlineGiftImage.raycastTarget = false;
         int id = User.Mange.PackageId;
         var data = DataManage.Manage.getTable<PackageData>().getData(id);
@@ -187,7 +187,7 @@ public class ClearingUI : MonoBehaviour
     public void btnCallBack_ReturnHall()
     {
         GA_Ctrl.JieSuan_GoHomeClick();
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gotoUI(() =>
         {
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.ReturnToTheHall, null);
@@ -198,7 +198,7 @@ public class ClearingUI : MonoBehaviour
     //重新开始
     public void btnCallBack_restar()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gotoUI(() =>
         {
             BaseManage<EventManage>.Manage.InvokeEvent(EventKey.GameEnterArena, null);
@@ -209,7 +209,7 @@ public class ClearingUI : MonoBehaviour
     //皮肤
     public void btnCallBack_Skin()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gotoUI(() =>
         {
             storeUI.show();
@@ -220,7 +220,7 @@ public class ClearingUI : MonoBehaviour
     //设置
     public void btnCallBack_Seting()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         gotoUI(() =>
         {
             setingUI.showSeting();

@@ -74,7 +74,7 @@ public class DailyBonusItem : MonoBehaviour
     //领取回调
     private void btnCallBack_Get()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         if (actionCallBack != null)
         {
             actionCallBack.Invoke(packData);

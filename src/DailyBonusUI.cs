@@ -66,7 +66,7 @@ public class DailyBonusUI : MonoBehaviour
         //GA埋点
         GA_Ctrl.click_Signin(signinState);
         signinState = false;
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         BaseManage<WindowManage>.Manage.onReturnToThePreviousLayer();
         gameObject.SetActive(false);
     }

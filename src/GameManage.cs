@@ -536,7 +536,7 @@ public class GameManage : SingleClass<GameManage>
     /// <param name="obj"></param>
     private void onArenaBePromoted(object obj)
     {
-        SoundManager.Manage.playEffectById(3004);
+        SoundManager.Manage.playEffectById((int)SoundClip.Promoted);
         CurrentGameState = GameState.Stop;
         // The cleared level is shown and reported before it is incremented, and the next level's
         // templates are then loaded (clamped to the stage range).

@@ -42,7 +42,7 @@ public class HallUI : MonoBehaviour
     //关卡模式
     public void btnCallBack_StageMode()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         BaseManage<WindowManage>.Manage.playFinishAnimation(anim, "HallAnimation", () =>
         {
             //通知进入竞技场模式
@@ -56,7 +56,7 @@ public class HallUI : MonoBehaviour
     //跑酷模式
     public void btnCallBack_EndlessMode()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         BaseManage<WindowManage>.Manage.playFinishAnimation(anim, "HallAnimation", () =>
         {
             //通知进入跑酷
@@ -102,7 +102,7 @@ public class HallUI : MonoBehaviour
     /// <param name="actionCallBak">跳转界面的回到</param>
     private void gotoUI(Action actionCallBak)
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         mask.SetActive(true);
         BaseManage<WindowManage>.Manage.addPreviousLayer(returnCallBack);
         BaseManage<WindowManage>.Manage.playFinishAnimation(anim, "HallAnimation", () =>

@@ -41,7 +41,7 @@ public class RiseAgainUI : MonoBehaviour
     //继续复活buttons
     public void btnCallBack_Continue()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         isWatchIng = true;
 
         //GA 视频按钮
@@ -63,7 +63,7 @@ public class RiseAgainUI : MonoBehaviour
             if (Time.realtimeSinceStartup - startTime > 1)
             {
                 startTime = Time.realtimeSinceStartup;
-                SoundManager.Manage.playEffectById(3003);
+                SoundManager.Manage.playEffectById((int)SoundClip.Restar);
             }
             biosphere.fillAmount -= Time.deltaTime / 10;
             yield return new WaitForEndOfFrame();
@@ -77,7 +77,7 @@ public class RiseAgainUI : MonoBehaviour
     //结束
     public void btnCallBack_Back()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         //GA 取消按钮
         GA_Ctrl.Fuhuo_ContinueClick();
 

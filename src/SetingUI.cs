@@ -34,13 +34,13 @@ public class SetingUI : MonoBehaviour
     {
         bgmOn.SetActive(state == 0);
         bgmOff.SetActive(state == 1);
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         SoundManager.Manage.SavePlayState = state;
     }
     //返回
     public void btnCallBack_Back()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         mask.SetActive(true);
         BaseManage<WindowManage>.Manage.playFinishAnimation(anim, "seting", () =>
         {

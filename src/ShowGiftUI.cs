@@ -37,7 +37,7 @@ public class ShowGiftUI : MonoBehaviour
     //关闭
     public void btnCallBack_Close()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         mask.SetActive(true);
         BaseManage<WindowManage>.Manage.playFinishAnimation(anim, "OnlineGift", () =>
         {

@@ -27,7 +27,7 @@ public class SkinUnlockUI : MonoBehaviour
     //关闭
     public void btnCallBack_Back()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
 
         BaseManage<WindowManage>.Manage.playFinishAnimation(anim, "SkinUnlock", () =>
         {

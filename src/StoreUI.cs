@@ -144,8 +144,7 @@ public class StoreUI : MonoBehaviour
 
     public void btnCallBack_Back()
     {
-        // 1001 is the Button value listed in SoundClip.
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         WindowManage.Manage.playFinishAnimation(anim, "Store", () =>
         {
             WindowManage.Manage.onReturnToThePreviousLayer();
@@ -294,7 +293,7 @@ public class StoreItem : MonoBehaviour
         graphic.SetActive(arg0);
         if (arg0)
         {
-            SoundManager.Manage.playEffectById(1001);
+            SoundManager.Manage.playEffectById((int)SoundClip.Button);
             State = StoreItemState.Equip;
         }
         else
@@ -306,7 +305,7 @@ public class StoreItem : MonoBehaviour
 
     void btnCallBack_Buy()
     {
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         bool resulit = false;
         // With 120 gems and a price of 100, this adds the skin, leaves 20 gems and calls back with
         // the skin id. With 80 gems it runs the failure callback instead.

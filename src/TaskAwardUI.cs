@@ -34,7 +34,7 @@ public class TaskAwardUI : MonoBehaviour
         // Gems are paid on close, not when the popup appears, and the mask blocks input during the
         // closing animation.
         User.Mange.changeGem(awardNum);
-        SoundManager.Manage.playEffectById(1001);
+        SoundManager.Manage.playEffectById((int)SoundClip.Button);
         mask.SetActive(true);
         WindowManage.Manage.playFinishAnimation(anim, "TaskAward", () =>
         {
