@@ -180,8 +180,7 @@ public class AdMgr : MonoBehaviour
     public static long GetSecondsByCurrentTime()
     {
         DateTime d1 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        long ss = (int)(DateTime.UtcNow - d1).TotalSeconds;
-        return ss;
+        return (int)(DateTime.UtcNow - d1).TotalSeconds;
     }
 
 

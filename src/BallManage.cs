@@ -357,7 +357,7 @@ public class BallManage : MonoBehaviour {
 
         if (!ballDic.ContainsKey(vInt)) {
             GameObject vGameObject = Resources.Load<GameObject>(string.Format("Ball/Modle/Ball_{0:D}", vInt));
-            vGameObject = Instantiate(vGameObject) as GameObject;
+            vGameObject = Instantiate(vGameObject);
             vGameObject.transform.SetParent(ballParent, false);
             ballDic.Add(vInt, vGameObject.GetComponent<Ball>());
         }

@@ -32,8 +32,7 @@ public class BuildingManage : BaseManage<BuildingManage> {
             if(buildingPrefabs == null) {
                 buildingPrefabs = Resources.Load<GameObject>("Building/Building");
             }
-            GameObject vGameObject = null;
-            vGameObject = GameObject.Instantiate (buildingPrefabs) as GameObject;
+            GameObject vGameObject = GameObject.Instantiate (buildingPrefabs);
             building = vGameObject.GetComponent<Building> ();
         }
 

@@ -83,8 +83,7 @@ public class CameraManage : MonoBehaviour
             float x = initVec.x + (-1 + 2 * UnityEngine.Random.value) * 0.6f;
             float y = initVec.y + (-1 + 2 * UnityEngine.Random.value) * 0.6f;
 
-            Vector3 lp = new Vector3(x, y, 0);
-            transform.localEulerAngles = lp;
+            transform.localEulerAngles = new Vector3(x, y, 0);
             yield return new WaitForEndOfFrame();
             _shakeTime -= Time.deltaTime;
         }

@@ -50,9 +50,8 @@ public class DailyBonusUI : MonoBehaviour
             bonuArray = new DailyBonusItem[itemArray.Length];
             for (int index = 0; index < itemArray.Length; index++)
             {
-                DailyBonusItem item = null;
                 LoginPackData data = DataManage.Manage.getTable<LoginPackData>().getData(index + 1);
-                item = itemArray[index].AddComponent<DailyBonusItem>();
+                DailyBonusItem item = itemArray[index].AddComponent<DailyBonusItem>();
                 item.init(data, getGift);
                 bonuArray[index] = item;
             }

@@ -56,8 +56,7 @@ public class CheckPointData : Data
                     parameterArray[i] = int.Parse(temporaryAry[i]);
                 }
             }
-            int pId = parameterArray[UnityEngine.Random.Range(0, parameterArray.Length)];
-            return pId;
+            return parameterArray[UnityEngine.Random.Range(0, parameterArray.Length)];
         }
     }
 
@@ -363,8 +362,7 @@ public class PackageData : Data
             {
                 jxAward();
             }
-            int _awardNum = UnityEngine.Random.Range(awardNumClamp[0], awardNumClamp[1]);
-            return _awardNum;
+            return UnityEngine.Random.Range(awardNumClamp[0], awardNumClamp[1]);
         }
     }
     /// <summary>

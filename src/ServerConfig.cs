@@ -200,21 +200,21 @@ public class ServerConfig : MonoBehaviour
             {
                 if (ADNameMap.ContainsKey(adInfo["name"]) && adInfo["val"] != string.Empty && adInfo["val"] != null)
                 {
-                    InterArr.Add(new KeyValuePair<string, string>(ADNameMap[adInfo["name"]], (string)adInfo["val"]));
+                    InterArr.Add(new KeyValuePair<string, string>(ADNameMap[adInfo["name"]], adInfo["val"]));
                 }
             }
             foreach (JSONNode adInfo in RewardvideoArrayJ)
             {
                 if (ADNameMap.ContainsKey(adInfo["name"]) && adInfo["val"] != string.Empty && adInfo["val"] != null)
                 {
-                    RewardvideoArr.Add(new KeyValuePair<string, string>(ADNameMap[adInfo["name"]], (string)adInfo["val"]));
+                    RewardvideoArr.Add(new KeyValuePair<string, string>(ADNameMap[adInfo["name"]], adInfo["val"]));
                 }
             }
             foreach (JSONNode adInfo in NativeArrayJ)
             {
                 if (ADNameMap.ContainsKey(adInfo["name"]) && adInfo["val"] != string.Empty && adInfo["val"] != null)
                 {
-                    NativeArr.Add(new KeyValuePair<string, string>(ADNameMap[adInfo["name"]], (string)adInfo["val"]));
+                    NativeArr.Add(new KeyValuePair<string, string>(ADNameMap[adInfo["name"]], adInfo["val"]));
                 }
             }
 
@@ -300,8 +300,7 @@ public class ServerConfig : MonoBehaviour
     public static long GetSecondsByCurrentTime()
     {
         DateTime d1 = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        long ss = (int)(DateTime.UtcNow - d1).TotalSeconds;
-        return ss;
+        return (int)(DateTime.UtcNow - d1).TotalSeconds;
     }
 
 

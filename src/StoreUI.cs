@@ -46,15 +46,13 @@ public class StoreUI : MonoBehaviour
             {
                 if (Manage.getTable<ShopData>().getData(i).type.Equals(3))
                 {
-                    ShopData tempData = Manage.getTable<ShopData>().getData(i);
-                    shopDataList.Add(tempData);
+                    shopDataList.Add(Manage.getTable<ShopData>().getData(i));
                 }
             }
 
             for (int i = 0; i < shopDataList.Count; i++)
             {
                 GameObject go = null;
-                StoreItem item = null;
                 // The first row reuses the template already in the layout, and later rows clone it
                 // under content. Passing false keeps each clone's local layout rather than its
                 // world position.
@@ -67,7 +65,7 @@ public class StoreUI : MonoBehaviour
                     go = GameObject.Instantiate(firstItem);
                     go.transform.SetParent(content, false);
                 }
-                item = go.GetComponent<StoreItem>();
+                StoreItem item = go.GetComponent<StoreItem>();
                 item.init(shopDataList[i], lockTheSkin, onPurchaseFailed);
                 itemList.Add(item);
             }
