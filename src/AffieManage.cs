@@ -11,11 +11,11 @@ public class AffieManage : MonoBehaviour {
         affieCemetery = new Queue<Affie>();
     }
     public void showAffie (int score, int num) {
-        Affie affie = createRole();
+        Affie affie = createAffie();
         affie.show (score, num, affiePutinCemetery);
     }
 
-    private Affie createRole () {
+    private Affie createAffie () {
         Affie affie = null;
         if (affieCemetery.Count > 0) {
             affie = affieCemetery.Dequeue ();

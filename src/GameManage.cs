@@ -584,8 +584,8 @@ public class GameManage : SingleClass<GameManage>
     {
         if (surviveBuildingDic.ContainsKey(key))
         {
-            Building re = surviveBuildingDic[key];
-            re.destroyBuilding();
+            Building building = surviveBuildingDic[key];
+            building.destroyBuilding();
             surviveBuildingDic[key] = null;
             surviveBuildingDic.Remove(key);
             if (isChangeTier)

@@ -28,14 +28,14 @@ public class TerraceMaterialManage : BaseManage<TerraceMaterialManage> {
         {
             materialDic = new Dictionary<TerraceType, Material>();
 
-            Material secureyMtl = Resources.Load<Material>("Materials/security");
-            materialDic.Add(TerraceType.Security, secureyMtl);
+            Material material = Resources.Load<Material>("Materials/security");
+            materialDic.Add(TerraceType.Security, material);
 
-            secureyMtl = Resources.Load<Material>("Materials/obstacle");
-            materialDic.Add(TerraceType.Obstacle, secureyMtl);
+            material = Resources.Load<Material>("Materials/obstacle");
+            materialDic.Add(TerraceType.Obstacle, material);
 
-            secureyMtl = Resources.Load<Material>("Materials/smashed");
-            materialDic.Add(TerraceType.Smashed, secureyMtl);
+            material = Resources.Load<Material>("Materials/smashed");
+            materialDic.Add(TerraceType.Smashed, material);
         }
 
         materialDic[TerraceType.Obstacle].SetColor("_Color", returnColorFromString(obstacleColor));
